@@ -43,8 +43,7 @@ namespace APIExample.Callouts
         {
             myBlip = suspectCar.AttachBlip();
             myBlip.EnableRoute(ColorTranslator.FromHtml("#FF8000"));
-            // No peds are added to this pursuit. Its handle is used only by the end check in
-            // Process.
+            // No peds are added to this pursuit, and Process never checks it.
             pursuit = Functions.CreatePursuit();
             // The car explodes only once the call is accepted, so the fire starts as the player
             // takes the call.
@@ -77,8 +76,8 @@ namespace APIExample.Callouts
 
             base.Process();
 
-            // The callout closes itself once this pursuit is no longer running.
-            if (!Functions.IsPursuitStillRunning(pursuit))
+            // The callout closes itself once the burning car is gone.
+            if (!suspectCar.Exists())
             {
                 End();
             }

@@ -50,7 +50,8 @@ public class PluginTests
     [InlineData("LewdConduct", "Lewd Conduct", "route enabled, colour #FFA500", "Notification: PR Reports Suspect is Urinating in the Street", "Ped a_m_m_trampbeac_01 plays animation misscarsteal2peeing/peeing_loop, blend-in 8, Loop")]
     public void EachCalloutIsOfferedDoesItsPartOnAcceptAndStopsWithCode4OnEnd(string callout, string message, params string[] onAccept)
     {
-        string output = Run(callout, "accept", "End").Replace("\r", "");
+        // A plain tick first: no callout closes itself while its scene is still there.
+        string output = Run(callout, "accept", "-", "End").Replace("\r", "");
 
         string accepted = output.Substring(0, output.IndexOf("== tick: "));
         Assert.Contains("== offered: " + message + " at ", accepted);
@@ -77,7 +78,6 @@ public class PluginTests
     [InlineData("RobberySuspect", "-", "arrest")]
     [InlineData("HitandRun", "-", "arrest")]
     [InlineData("StolenCar", "-", "arrest")]
-    [InlineData("BrokenDownVehicle", "-")]
     public void TheCalloutEndsInTheTickItsPursuitStopsRunning(string callout, params string[] ticks)
     {
         string lastTick = LastTick(Run(new[] { callout, "accept" }.Concat(ticks).ToArray()));

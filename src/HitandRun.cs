@@ -30,16 +30,16 @@ namespace APIExample.Callouts
         {
             SpawnPoint = World.GetNextPositionOnStreet(Game.LocalPlayer.Character.Position.Around(300f));
             Victim = new Ped("a_m_m_polynesian_01", SpawnPoint, 3f);
-            // A health of 0 makes the victim spawn already dead at the scene.
-            Victim.Health = 0;
             Suspect = new Ped("a_f_m_fatwhite_01", SpawnPoint, 0f);
             // Next(Count) returns 0 to Count - 1, which is 0 to 6 for seven models, so the index
             // always stays in the list.
             string suspectModel = suspectModels[new Random().Next(suspectModels.Count)];
             suspectCar = new Vehicle(suspectModel, SpawnPoint);
-            if (!Victim.Exists()) { return false; }
-            if (!Suspect.Exists()) { return false; }
-            if (!suspectCar.Exists()) { return false; }
+            if (!Victim.Exists()) { if (Suspect.Exists()) { Suspect.Delete(); } if (suspectCar.Exists()) { suspectCar.Delete(); } return false; }
+            if (!Suspect.Exists()) { Victim.Delete(); if (suspectCar.Exists()) { suspectCar.Delete(); } return false; }
+            if (!suspectCar.Exists()) { Victim.Delete(); Suspect.Delete(); return false; }
+            // A health of 0 makes the victim spawn already dead at the scene.
+            Victim.Health = 0;
             // Seat -1 is the driver's seat, so the suspect is at the wheel when the chase starts.
             Suspect.WarpIntoVehicle(suspectCar, -1);
 

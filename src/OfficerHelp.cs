@@ -18,17 +18,18 @@ namespace APIExample.Callouts
         private Blip myBlip;
         private Blip myBlip2;
         private LHandle pursuit;
+        private bool attackerFleeing;
 
         public override bool OnBeforeCalloutDisplayed()
         {
             SpawnPoint = World.GetNextPositionOnStreet(Game.LocalPlayer.Character.Position.Around(300f));
             myCop = new Ped("s_m_y_cop_01", SpawnPoint, 0f);
+            myAttacker = new Ped("g_f_y_vagos_01", SpawnPoint, 0f);
+            if (!myCop.Exists()) { if (myAttacker.Exists()) { myAttacker.Delete(); } return false; }
+            if (!myAttacker.Exists()) { myCop.Delete(); return false; }
             // Both peds are given a pistol with 0 ammunition.
             myCop.GiveNewWeapon("WEAPON_PISTOL", 0, false);
-            myAttacker = new Ped("g_f_y_vagos_01", SpawnPoint, 0f);
             myAttacker.GiveNewWeapon("WEAPON_PISTOL", 0, false);
-            if (!myCop.Exists()) { return false; }
-            if (!myAttacker.Exists()) { return false; }
 
             ShowCalloutAreaBlipBeforeAccepting(SpawnPoint, 15f);
             // The callout is not offered if the player is within 5 units of the officer.
@@ -62,13 +63,6 @@ namespace APIExample.Callouts
             NativeFunction.CallByName<uint>("TASK_COMBAT_PED", myCop, myAttacker, 0, 1);
             NativeFunction.CallByName<uint>("TASK_COMBAT_PED", myAttacker, myCop, 0, 1);
 
-            // This is checked only once, right after the fight begins, so the attacker flees only
-            // if the officer is already dead at the moment the call is accepted.
-            if (myCop.IsDead)
-            {
-                NativeFunction.CallByName<uint>("TASK_REACT_AND_FLEE_PED", myAttacker, myCop);
-            }
-
             return base.OnCalloutAccepted();
         }
 
@@ -98,6 +92,13 @@ namespace APIExample.Callouts
             if (Game.IsKeyDown(System.Windows.Forms.Keys.End))
             {
                 Functions.PlayScannerAudio("CODE_4");
+            }
+
+            // The attacker flees once, in the first tick in which the officer is dead.
+            if (myCop.IsDead && !attackerFleeing)
+            {
+                attackerFleeing = true;
+                NativeFunction.CallByName<uint>("TASK_REACT_AND_FLEE_PED", myAttacker, myCop);
             }
 
             base.Process();

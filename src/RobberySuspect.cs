@@ -23,11 +23,11 @@ namespace APIExample.Callouts
             // street so the robber spawns on a road.
             SpawnPoint = World.GetNextPositionOnStreet(Game.LocalPlayer.Character.Position.Around(300f));
             myPed = new Ped("g_m_y_strpunk_02", SpawnPoint, 0f);
-            myPed.GiveNewWeapon("WEAPON_PISTOL", 56, false);
 
-            // Returning false cancels the callout before it is offered, so the blip, message and
-            // audio below are never set up for a ped that failed to spawn.
+            // Returning false cancels the callout before it is offered, so the weapon, blip,
+            // message and audio below are never set up for a ped that failed to spawn.
             if (!myPed.Exists()) { return false; }
+            myPed.GiveNewWeapon("WEAPON_PISTOL", 56, false);
 
             ShowCalloutAreaBlipBeforeAccepting(SpawnPoint, 15f);
             // The callout is not offered if the player is already within 5 units of the suspect.

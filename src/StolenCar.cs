@@ -29,8 +29,8 @@ namespace APIExample.Callouts
             myPed = new Ped("g_m_m_mexboss_02", SpawnPoint, 0f);
             string suspectModel = suspectModels[new Random().Next(suspectModels.Count)];
             suspectCar = new Vehicle(suspectModel, SpawnPoint);
-            if (!myPed.Exists()) { return false; }
-            if (!suspectCar.Exists()) { return false; }
+            if (!myPed.Exists()) { if (suspectCar.Exists()) { suspectCar.Delete(); } return false; }
+            if (!suspectCar.Exists()) { myPed.Delete(); return false; }
             // Seat -1 is the driver's seat, so the thief drives the stolen car.
             myPed.WarpIntoVehicle(suspectCar, -1);
 

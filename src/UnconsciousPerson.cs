@@ -33,11 +33,11 @@ namespace APIExample.Callouts
             // The ped is created before the callout is shown so the blip, distance check and audio
             // can all use its position; the last argument is its heading.
             myVictim = new Ped("a_m_m_polynesian_01", SpawnPoint, 3f);
-            myVictim.Health = 0; // this is a body, so they are dead
             // Spawning can fail, so every later step depends on this check; returning false below
             // means the callout is never offered.
             if (myVictim.Exists()) // first we make sure the ped exists in the world
             {
+                myVictim.Health = 0; // this is a body, so they are dead
                 ShowCalloutAreaBlipBeforeAccepting(SpawnPoint, 15f); // show blip to index where the cops should go (you can change the second parameter to the radius you want)
                 // Below 5 units from the victim the callout cannot be accepted, so the player is
                 // never offered a scene they are already standing on.

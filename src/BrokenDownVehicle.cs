@@ -16,38 +16,38 @@ namespace APIExample.Callouts
     {
         private Vector3 SpawnPoint;
         private Blip myBlip;
-        private List<string> suspectModels = new List<string>() { "Oracle", "Sultan", "Stanier", "Sandking", "Bullet", "Cavalcade", "Peyote", "Superd", "Surano" };
+        private List<string> carModels = new List<string>() { "Oracle", "Sultan", "Stanier", "Sandking", "Bullet", "Cavalcade", "Peyote", "Superd", "Surano" };
         private LHandle pursuit;
-        private Vehicle suspectCar;
+        private Vehicle burningCar;
 
         public override bool OnBeforeCalloutDisplayed()
         {
             SpawnPoint = World.GetNextPositionOnStreet(Game.LocalPlayer.Character.Position.Around(300f));
             // The random index runs from 0 to 8 across the nine listed models.
-            string suspectModel = suspectModels[new Random().Next(suspectModels.Count)];
-            suspectCar = new Vehicle(suspectModel, SpawnPoint);
+            string carModel = carModels[new Random().Next(carModels.Count)];
+            burningCar = new Vehicle(carModel, SpawnPoint);
 
-            if (!suspectCar.Exists()) { return false; }
+            if (!burningCar.Exists()) { return false; }
 
             ShowCalloutAreaBlipBeforeAccepting(SpawnPoint, 15f);
-            AddMinimumDistanceCheck(5f, suspectCar.Position);
+            AddMinimumDistanceCheck(5f, burningCar.Position);
             CalloutMessage = "Vehicle on Fire";
             CalloutPosition = SpawnPoint;
 
-            Functions.PlayScannerAudioUsingPosition("ATTENTION_ALL_UNITS_04 WE_HAVE CRIME_VEHICLEFIRE IN_03 AREA CODE_3", suspectCar.Position); // Generic dispatch police audio.
+            Functions.PlayScannerAudioUsingPosition("ATTENTION_ALL_UNITS_04 WE_HAVE CRIME_VEHICLEFIRE IN_03 AREA CODE_3", burningCar.Position); // Generic dispatch police audio.
 
             return base.OnBeforeCalloutDisplayed();
         }
 
         public override bool OnCalloutAccepted()
         {
-            myBlip = suspectCar.AttachBlip();
+            myBlip = burningCar.AttachBlip();
             myBlip.EnableRoute(ColorTranslator.FromHtml("#FF8000"));
             // No peds are added to this pursuit, and Process never checks it.
             pursuit = Functions.CreatePursuit();
             // The car explodes only once the call is accepted, so the fire starts as the player
             // takes the call.
-            suspectCar.Explode(true);
+            burningCar.Explode(true);
 
             return base.OnCalloutAccepted();
         }
@@ -56,14 +56,14 @@ namespace APIExample.Callouts
         {
             base.OnCalloutNotAccepted();
 
-            if (suspectCar.Exists()) { suspectCar.Delete(); }
+            if (burningCar.Exists()) { burningCar.Delete(); }
             if (myBlip.Exists()) { myBlip.Delete(); }
         }
 
         public override void Process()
         {
             // NumPad9 sends a fire department unit on a Code 3 response to the burning car.
-            if (Game.IsKeyDown(System.Windows.Forms.Keys.NumPad9)) { BackupManager.RequestBackup(suspectCar.Position, EBackupResponseType.Code3, EBackupUnitType.FireDepartment); }
+            if (Game.IsKeyDown(System.Windows.Forms.Keys.NumPad9)) { BackupManager.RequestBackup(burningCar.Position, EBackupResponseType.Code3, EBackupUnitType.FireDepartment); }
 
             if (Game.IsKeyDown(System.Windows.Forms.Keys.End))
             {
@@ -77,7 +77,7 @@ namespace APIExample.Callouts
             base.Process();
 
             // The callout closes itself once the burning car is gone.
-            if (!suspectCar.Exists())
+            if (!burningCar.Exists())
             {
                 End();
             }
@@ -88,7 +88,7 @@ namespace APIExample.Callouts
             base.End();
 
             if (myBlip.Exists()) { myBlip.Delete(); }
-            if (suspectCar.Exists()) { suspectCar.Dismiss(); }
+            if (burningCar.Exists()) { burningCar.Dismiss(); }
         }
     }
 }

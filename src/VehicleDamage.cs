@@ -16,39 +16,39 @@ namespace APIExample.Callouts
     {
         private Vector3 SpawnPoint;
         private Blip myBlip;
-        private List<string> suspectModels = new List<string>() { "Oracle", "Sultan", "Stanier", "Sandking", "Bullet", "Cavalcade", "Peyote", "Superd", "Surano" };
+        private List<string> carModels = new List<string>() { "Oracle", "Sultan", "Stanier", "Sandking", "Bullet", "Cavalcade", "Peyote", "Superd", "Surano" };
         private LHandle pursuit;
-        private Vehicle suspectCar;
+        private Vehicle damagedCar;
 
         public override bool OnBeforeCalloutDisplayed()
         {
             SpawnPoint = World.GetNextPositionOnStreet(Game.LocalPlayer.Character.Position.Around(300f));
             // The random index runs from 0 to 8 across the nine listed models.
-            string suspectModel = suspectModels[new Random().Next(suspectModels.Count)];
-            suspectCar = new Vehicle(suspectModel, SpawnPoint);
-            if (!suspectCar.Exists()) { return false; }
+            string carModel = carModels[new Random().Next(carModels.Count)];
+            damagedCar = new Vehicle(carModel, SpawnPoint);
+            if (!damagedCar.Exists()) { return false; }
 
             ShowCalloutAreaBlipBeforeAccepting(SpawnPoint, 15f);
             // The callout is not offered if the player is within 5 units of the damaged car.
-            AddMinimumDistanceCheck(5f, suspectCar.Position);
+            AddMinimumDistanceCheck(5f, damagedCar.Position);
             CalloutMessage = "Malicious Vehicle Damage";
             CalloutPosition = SpawnPoint;
 
-            Functions.PlayScannerAudioUsingPosition("ATTENTION_ALL_UNITS_04 WE_HAVE VEHICLE_DAMAGE IN_03 AREA UNITS_RESPOND_CODE_02_02", suspectCar.Position); // Generic dispatch police audio.
+            Functions.PlayScannerAudioUsingPosition("ATTENTION_ALL_UNITS_04 WE_HAVE VEHICLE_DAMAGE IN_03 AREA UNITS_RESPOND_CODE_02_02", damagedCar.Position); // Generic dispatch police audio.
 
             return base.OnBeforeCalloutDisplayed();
         }
 
         public override bool OnCalloutAccepted()
         {
-            myBlip = suspectCar.AttachBlip();
+            myBlip = damagedCar.AttachBlip();
             myBlip.EnableRoute(ColorTranslator.FromHtml("#ffa500"));
             // The deform is centred on the car's own position with very large values, so the whole
             // body is crushed. It happens only after the call is accepted.
-            suspectCar.Deform(suspectCar.Position, 1000000f, 1000000f);
-            suspectCar.DetachWindscreen();
+            damagedCar.Deform(damagedCar.Position, 1000000f, 1000000f);
+            damagedCar.DetachWindscreen();
             // An engine health of 100 leaves the engine badly damaged.
-            suspectCar.EngineHealth = 100f;
+            damagedCar.EngineHealth = 100f;
 
             return base.OnCalloutAccepted();
         }
@@ -57,7 +57,7 @@ namespace APIExample.Callouts
         {
             base.OnCalloutNotAccepted();
 
-            if (suspectCar.Exists()) { suspectCar.Delete(); }
+            if (damagedCar.Exists()) { damagedCar.Delete(); }
             if (myBlip.Exists()) { myBlip.Delete(); }
         }
 
@@ -83,7 +83,7 @@ namespace APIExample.Callouts
             base.End();
 
             if (myBlip.Exists()) { myBlip.Delete(); }
-            if (suspectCar.Exists()) { suspectCar.Dismiss(); }
+            if (damagedCar.Exists()) { damagedCar.Dismiss(); }
         }
     }
 }

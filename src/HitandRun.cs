@@ -35,9 +35,13 @@ namespace APIExample.Callouts
             // always stays in the list.
             string suspectModel = suspectModels[new Random().Next(suspectModels.Count)];
             suspectCar = new Vehicle(suspectModel, SpawnPoint);
-            if (!Victim.Exists()) { if (Suspect.Exists()) { Suspect.Delete(); } if (suspectCar.Exists()) { suspectCar.Delete(); } return false; }
-            if (!Suspect.Exists()) { Victim.Delete(); if (suspectCar.Exists()) { suspectCar.Delete(); } return false; }
-            if (!suspectCar.Exists()) { Victim.Delete(); Suspect.Delete(); return false; }
+            if (!Victim.Exists() || !Suspect.Exists() || !suspectCar.Exists())
+            {
+                if (Victim.Exists()) { Victim.Delete(); }
+                if (Suspect.Exists()) { Suspect.Delete(); }
+                if (suspectCar.Exists()) { suspectCar.Delete(); }
+                return false;
+            }
             // A health of 0 makes the victim spawn already dead at the scene.
             Victim.Health = 0;
             // Seat -1 is the driver's seat, so the suspect is at the wheel when the chase starts.
